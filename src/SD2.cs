@@ -1,4 +1,5 @@
 using System;
+using WpfApplication1;
 
 /// <summary>
 /// Rotor machine: a plugboard (Commutator), five stepping discs placed in an order given by

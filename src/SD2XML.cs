@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Xml;
 using System.Xml.XPath;
+using WpfApplication1;
 
 /// <summary>
 /// Writes the machine state to XML and reads it back. The machine object passed in is changed in
@@ -212,7 +213,7 @@ public class SD2XML
             int value=0;
             if (bit == '0') value = 0;
             else value = 1;
-            d.setPin(c, value);
+            d.setPin(c, value == 1);
         }
 
     }

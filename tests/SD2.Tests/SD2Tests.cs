@@ -1,0 +1,108 @@
+using System;
+using System.IO;
+using System.Linq;
+using WpfApplication1;
+using Xunit;
+
+public class SD2Tests
+{
+    private const string Text = "AAAAAAAAAATHEQUICKBROWNFOXJUMPSOVERTHELAZYDOGZZZZZZZZZZ";
+
+    private static SD2 DefaultMachine(CipherMode mode)
+    {
+        SD2 machine = new SD2(new Random(), new CommutationFillingSet());
+        machine.initDefault();
+        machine.Mode = mode;
+        return machine;
+    }
+
+    [Fact]
+    public void EncryptionIsUndoneByDecryptionAndPlainLeavesTextAndDiscs()
+    {
+        string cipher = DefaultMachine(CipherMode.Encryption).move(Text);
+
+        Assert.NotEqual(Text, cipher);
+        Assert.True(cipher.Substring(0, 10).Distinct().Count() > 1);
+        Assert.Equal(Text, DefaultMachine(CipherMode.Decryption).move(cipher));
+
+        SD2 plain = DefaultMachine(CipherMode.Plain);
+        string angles = plain.RotorDiscAngles;
+        Assert.Equal(Text, plain.move(Text));
+        Assert.Equal(angles, plain.RotorDiscAngles);
+    }
+
+    [Fact]
+    public void InitRandomGivesAWorkingMachineWithDifferentFillings()
+    {
+        SD2 machine = new SD2(new Random(), new CommutationFillingSet());
+        machine.initRandom();
+        machine.Mode = CipherMode.Encryption;
+        string cipher = machine.move(Text);
+
+        machine.Disc1.DiscPosition = 'A';
+        machine.Disc2.DiscPosition = 'A';
+        machine.Disc3.DiscPosition = 'A';
+        machine.Disc4.DiscPosition = 'A';
+        machine.Disc5.DiscPosition = 'A';
+        machine.Mode = CipherMode.Decryption;
+
+        Assert.NotEqual(Text, cipher);
+        Assert.Equal(Text, machine.move(cipher));
+        Assert.NotEqual(Wiring(machine.Disc1), Wiring(machine.Disc2));
+    }
+
+    private static string Wiring(Slot slot)
+    {
+        return new string(Enumerable.Range(0, 26).Select(i => slot.fillingResult(AlphabetMap.intToChar(i))).ToArray());
+    }
+
+    [Fact]
+    public void SaveThenLoadGivesAMachineThatEnciphersAlike()
+    {
+        SD2 saved = DefaultMachine(CipherMode.Encryption);
+        saved.move("SOMELETTERS");
+        saved.Disc3.FillingPosition = 'K';
+        saved.Disc1.setPin('C', true);
+        string file = Path.GetTempFileName();
+        saved.save(file);
+
+        SD2 loaded = DefaultMachine(CipherMode.Plain);
+        loaded.load(file);
+        File.Delete(file);
+
+        Assert.Equal(CipherMode.Encryption, loaded.Mode);
+        Assert.Equal(saved.RotorDiscAngles, loaded.RotorDiscAngles);
+        Assert.Equal(saved.move(Text), loaded.move(Text));
+    }
+
+    [Fact]
+    public void SlotTurnChangesItsMappingAndImageUndoesResult()
+    {
+        Slot slot = new Slot("Disc", new Disc(new CommutationFillingSet().cfList[4]));
+        slot.FillingPosition = 'C';
+        string atA = new string(Enumerable.Range(0, 26).Select(i => slot.Result(AlphabetMap.intToChar(i))).ToArray());
+
+        slot.rotateDisc(1);
+        string atB = new string(Enumerable.Range(0, 26).Select(i => slot.Result(AlphabetMap.intToChar(i))).ToArray());
+
+        Assert.NotEqual(atA, atB);
+        for (char c = 'A'; c <= 'Z'; c++) Assert.Equal(c, slot.Image(slot.Result(c)));
+    }
+
+    [Fact]
+    public void PermutationImageUndoesResultAndRandomOnesDiffer()
+    {
+        Commutator commutator = new Commutator();
+        commutator.init('S', 'T', 'L', 'A', 'O', 'K', 'F', 'X', 'E', 'C', 'J', 'Q', 'G',
+                'D', 'H', 'V', 'B', 'M', 'W', 'Y', 'U', 'R', 'P', 'Z', 'I', 'N');
+        Assert.Equal("STLAOKFXECJQGDHVBMWYURPZIN", commutator.Settings);
+        for (char c = 'A'; c <= 'Z'; c++) Assert.Equal(c, commutator.Image(commutator.Result(c)));
+
+        Permutation first = new Permutation();
+        first.initRandomPermutation();
+        Permutation second = new Permutation();
+        second.initRandomPermutation();
+        Assert.Equal(26, first.ToString().Distinct().Count(c => c >= 'A' && c <= 'Z'));
+        Assert.NotEqual(first.ToString(), second.ToString());
+    }
+}
