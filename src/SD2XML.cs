@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using System.Xml.XPath;
@@ -120,7 +121,7 @@ public class SD2XML
         XPathNodeIterator i = nav.Select("/SD2");
         i.MoveNext();
         XPathNavigator n = i.Current;
-        String mode = n.GetAttribute("mode", "");
+        String mode = n.GetAttribute("Mode", "");
         if(mode=="Encryption") sd2.Mode=CipherMode.Encryption;
         else if(mode=="Decryption") sd2.Mode = CipherMode.Decryption;
         else sd2.Mode = CipherMode.Plain;
@@ -176,27 +177,31 @@ public class SD2XML
     private void loadDiscInfo(XPathNavigator nav)
     {
         XPathNodeIterator i = nav.Select("/SD2/disc");
+        // saveXml writes the five discs in sequence order, then DiscR.
+        List<string> sequence = new List<string>();
         while (i.MoveNext())
         {
             XPathNavigator n = i.Current;
             string discPos = n.GetAttribute("position", "");
-            // An unrecognized position attribute falls back to Disc1.
-            Slot d = sd2.Disc1;
+            // The slot is built from the file's filling and put into the machine first, then its
+            // pins and offset are set. An unrecognized position attribute falls back to Disc1.
+            Slot d = this.loadCFInfo(n);
             switch (discPos)
             {
-                case "1": d = sd2.Disc1; break;
-                case "2": d = sd2.Disc2; break;
-                case "3": d = sd2.Disc3; break;
-                case "4": d = sd2.Disc4; break;
-                case "5": d = sd2.Disc5; break;
-                case "R": d = sd2.DiscR; break;
+                case "2": sd2.Disc2 = d; break;
+                case "3": sd2.Disc3 = d; break;
+                case "4": sd2.Disc4 = d; break;
+                case "5": sd2.Disc5 = d; break;
+                case "R": sd2.DiscR = d; break;
+                default: sd2.Disc1 = d; break;
             }
+            if (discPos != "R") sequence.Add(discPos);
             this.loadPinInfo(n, d);
             string discOffset = n.GetAttribute("offset", "");
             // Only the first character of the offset is used. An empty attribute throws.
             d.DiscPosition = discOffset[0];
-            this.loadCFInfo(n, d);
         }
+        sd2.DiscSequence = string.Join(",", sequence);
     }
 
     /// <summary>
@@ -218,7 +223,7 @@ public class SD2XML
 
     }
 
-    private void loadCFInfo(XPathNavigator cDisc, Slot d)
+    private Slot loadCFInfo(XPathNavigator cDisc)
     {
         XPathNodeIterator i = cDisc.Select("filling");
         i.MoveNext();
@@ -228,7 +233,9 @@ public class SD2XML
         char x =cfName[0];
         int idx = AlphabetMap.charToInt(x);
         CommutationFillingSet cfs=new CommutationFillingSet();
-        d = new Slot("Disc", new Disc(cfs.cfList[idx]));
+        Slot d = new Slot("Disc", new Disc(cfs.cfList[idx]));
+        d.FillingPosition = cfOffset[0];
+        return d;
     }
 
     public void loadXml(string filename)
@@ -238,6 +245,7 @@ public class SD2XML
         doc.XmlResolver = null;
         doc.Load(filename);
         XPathNavigator nav = doc.CreateNavigator();
+        loadSD2info(nav);
         loadCommutatorInfo(nav);
         loadDiscInfo(nav);
 

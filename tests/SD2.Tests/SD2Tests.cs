@@ -76,6 +76,38 @@ public class SD2Tests
     }
 
     [Fact]
+    public void SaveXmlThenLoadXmlBringsBackEverySetting()
+    {
+        CommutationFillingSet fillings = new CommutationFillingSet();
+        SD2 saved = DefaultMachine(CipherMode.Decryption);
+        saved.DiscSequence = "3,1,5,2,4";
+        saved.Disc1 = new Slot("Disc 1", new Disc(fillings.cfList[10]));
+        saved.Disc4 = new Slot("Disc 4", new Disc(fillings.cfList[0]));
+        saved.DiscR = new Slot("Disc R", new Disc(fillings.cfList[25]));
+        saved.Disc1.FillingPosition = 'F';
+        saved.DiscR.FillingPosition = 'Q';
+        saved.Disc2.DiscPosition = 'M';
+        saved.Disc4.DiscPosition = 'Z';
+        saved.Disc4.setPin('B', true);
+        saved.Disc5.setPin('A', false);
+        saved.Commutator.initRandomPermutation();
+        string file = Path.GetTempFileName();
+        new SD2XML(saved).saveXml(file);
+
+        SD2 loaded = DefaultMachine(CipherMode.Plain);
+        new SD2XML(loaded).loadXml(file);
+        File.Delete(file);
+
+        Assert.Equal(saved.DiscSequence, loaded.DiscSequence);
+        Assert.Equal(saved.CommutationFillingSet, loaded.CommutationFillingSet);
+        Assert.Equal(saved.CommutationFillingAngles, loaded.CommutationFillingAngles);
+        Assert.Equal(saved.RotorDiscAngles, loaded.RotorDiscAngles);
+        Assert.Equal(saved.CommutatorSettings, loaded.CommutatorSettings);
+        Assert.Equal(CipherMode.Decryption, loaded.Mode);
+        Assert.Equal(saved.move(Text + Text + Text), loaded.move(Text + Text + Text));
+    }
+
+    [Fact]
     public void SlotTurnChangesItsMappingAndImageUndoesResult()
     {
         Slot slot = new Slot("Disc", new Disc(new CommutationFillingSet().cfList[4]));
