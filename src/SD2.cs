@@ -126,7 +126,7 @@ public class SD2
         if (SlotSequence[4].IsActivePin) return;
         SlotSequence[1].rotateDisc(1);
         if (SlotSequence[1].IsActivePin) return;
-        SlotSequence[0].rotateDisc(0);
+        SlotSequence[0].rotateDisc(1);
     }
 
     public string DiscSequence
@@ -218,12 +218,10 @@ public class SD2
                 return character;
             case CipherMode.Encryption:
                 character = result(character);
-                incCounter();
                 rotateDiscs();
                 break;
             case CipherMode.Decryption:
                 character = image(character);
-                incCounter();
                 rotateDiscs();
                 break;
         }

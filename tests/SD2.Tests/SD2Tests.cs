@@ -108,6 +108,30 @@ public class SD2Tests
     }
 
     [Fact]
+    public void RotateInfoGivesTheTurnsThatStepMakes()
+    {
+        // With no active pin the cascade runs to its end on every step.
+        SD2 machine = DefaultMachine(CipherMode.Encryption);
+        foreach (Slot slot in machine.SlotSequence)
+        {
+            for (char c = 'A'; c <= 'Z'; c++) slot.setPin(c, false);
+        }
+        for (int n = 0; n < 300; n++)
+        {
+            int[] info = machine.rotateInfo();
+            char[] before = machine.SlotSequence.Select(s => s.DiscPosition).ToArray();
+            machine.step('A');
+            for (int k = 0; k < 5; k++)
+            {
+                int turn = (machine.SlotSequence[k].DiscPosition - before[k] + 26) % 26;
+                Assert.Equal(info[k], turn);
+            }
+        }
+        // Window1 counts each typed letter; step itself does not.
+        Assert.Equal(0, machine.Counter);
+    }
+
+    [Fact]
     public void SlotTurnChangesItsMappingAndImageUndoesResult()
     {
         Slot slot = new Slot("Disc", new Disc(new CommutationFillingSet().cfList[4]));

@@ -808,23 +808,23 @@ namespace WpfApplication1.Windows
         }
 
         /// <summary>
-        /// Fills the five rotor angles and six filling angles with random letters. rand.Next(25)
-        /// returns 0 to 24, which are mapped through AlphabetMap.intToChar.
+        /// Fills the five rotor angles and six filling angles with random letters. rand.Next(26)
+        /// returns 0 to 25, which are mapped through AlphabetMap.intToChar.
         /// </summary>
         private void Button_Click_1(object sender, RoutedEventArgs e)
         {
-            RSTBD1.Text = AlphabetMap.intToChar(rand.Next(25)).ToString();
-            RSTBD2.Text = AlphabetMap.intToChar(rand.Next(25)).ToString();
-            RSTBD3.Text = AlphabetMap.intToChar(rand.Next(25)).ToString();
-            RSTBD4.Text = AlphabetMap.intToChar(rand.Next(25)).ToString();
-            RSTBD5.Text = AlphabetMap.intToChar(rand.Next(25)).ToString();
+            RSTBD1.Text = AlphabetMap.intToChar(rand.Next(26)).ToString();
+            RSTBD2.Text = AlphabetMap.intToChar(rand.Next(26)).ToString();
+            RSTBD3.Text = AlphabetMap.intToChar(rand.Next(26)).ToString();
+            RSTBD4.Text = AlphabetMap.intToChar(rand.Next(26)).ToString();
+            RSTBD5.Text = AlphabetMap.intToChar(rand.Next(26)).ToString();
 
-            TBCFAD1.Text = AlphabetMap.intToChar(rand.Next(25)).ToString();
-            TBCFAD2.Text = AlphabetMap.intToChar(rand.Next(25)).ToString();
-            TBCFAD3.Text = AlphabetMap.intToChar(rand.Next(25)).ToString();
-            TBCFAD4.Text = AlphabetMap.intToChar(rand.Next(25)).ToString();
-            TBCFAD5.Text = AlphabetMap.intToChar(rand.Next(25)).ToString();
-            TBCFADR.Text = AlphabetMap.intToChar(rand.Next(25)).ToString();
+            TBCFAD1.Text = AlphabetMap.intToChar(rand.Next(26)).ToString();
+            TBCFAD2.Text = AlphabetMap.intToChar(rand.Next(26)).ToString();
+            TBCFAD3.Text = AlphabetMap.intToChar(rand.Next(26)).ToString();
+            TBCFAD4.Text = AlphabetMap.intToChar(rand.Next(26)).ToString();
+            TBCFAD5.Text = AlphabetMap.intToChar(rand.Next(26)).ToString();
+            TBCFADR.Text = AlphabetMap.intToChar(rand.Next(26)).ToString();
         }
     }
 }
