@@ -48,12 +48,13 @@ public class SD2Tests
 
         Assert.NotEqual(Text, cipher);
         Assert.Equal(Text, machine.move(cipher));
-        Assert.NotEqual(Wiring(machine.Disc1), Wiring(machine.Disc2));
+        Assert.NotEqual(Letters(machine.Disc1.fillingResult), Letters(machine.Disc2.fillingResult));
     }
 
-    private static string Wiring(Slot slot)
+    /// <summary>The 26 letters that map gives for A..Z.</summary>
+    private static string Letters(Func<char, char> map)
     {
-        return new string(Enumerable.Range(0, 26).Select(i => slot.fillingResult(AlphabetMap.intToChar(i))).ToArray());
+        return new string(Enumerable.Range(0, 26).Select(i => map(AlphabetMap.intToChar(i))).ToArray());
     }
 
     [Fact]
@@ -136,10 +137,10 @@ public class SD2Tests
     {
         Slot slot = new Slot("Disc", new Disc(new CommutationFillingSet().cfList[4]));
         slot.FillingPosition = 'C';
-        string atA = new string(Enumerable.Range(0, 26).Select(i => slot.Result(AlphabetMap.intToChar(i))).ToArray());
+        string atA = Letters(slot.Result);
 
         slot.rotateDisc(1);
-        string atB = new string(Enumerable.Range(0, 26).Select(i => slot.Result(AlphabetMap.intToChar(i))).ToArray());
+        string atB = Letters(slot.Result);
 
         Assert.NotEqual(atA, atB);
         for (char c = 'A'; c <= 'Z'; c++) Assert.Equal(c, slot.Image(slot.Result(c)));
