@@ -8,6 +8,8 @@ public class Disc
     private CommutationFilling comutationFilling;
     private int offset;
     private bool[] pins = new bool[26];
+    // One generator for all discs, so that discs given random positions one after another differ.
+    private static Random rand = new Random();
 
     public bool getPin(char c)
     {
@@ -72,7 +74,6 @@ public class Disc
 
     public void initRandomPosition()
     {
-        Random rand = new Random();
         int num = rand.Next() % 26;
         this.Position = AlphabetMap.intToChar(num);
     }

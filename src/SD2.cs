@@ -448,7 +448,7 @@ public class SD2
     /// </summary>
     public void save(string file)
     {
-        System.IO.TextWriter tw = new System.IO.StreamWriter(file);
+        using System.IO.TextWriter tw = new System.IO.StreamWriter(file);
         tw.Write("ROTORS:");
         tw.Write(this.discSequence[0] + "," + this.discSequence[1] + "," + this.discSequence[2] + "," + this.discSequence[3] + "," + this.discSequence[4]);
         tw.WriteLine();
@@ -532,7 +532,7 @@ public class SD2
     /// </summary>
     public void load(string file)
     {
-        System.IO.TextReader tw = new System.IO.StreamReader(file);
+        using System.IO.TextReader tw = new System.IO.StreamReader(file);
         //ROTORS
         string sTmp = tw.ReadLine();
         this.DiscSequence = sTmp.Split(':')[1];

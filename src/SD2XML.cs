@@ -96,7 +96,7 @@ public class SD2XML
         xdoc.AppendChild(decl);
 
         XmlElement sd2x = xdoc.CreateElement("SD2");
-        sd2x.SetAttribute("Date", DateTime.Today.ToShortDateString() + " " + DateTime.Today.ToLongTimeString());
+        sd2x.SetAttribute("Date", DateTime.Now.ToShortDateString() + " " + DateTime.Now.ToLongTimeString());
         sd2x.SetAttribute("Mode", sd2.Mode.ToString());
         xdoc.AppendChild(sd2x);
 
@@ -111,7 +111,7 @@ public class SD2XML
             sd2x.AppendChild(x);
         }
 
-        System.IO.StreamWriter wrt = new System.IO.StreamWriter(filename);
+        using System.IO.StreamWriter wrt = new System.IO.StreamWriter(filename);
         xdoc.Save(wrt);
         wrt.Close();
     }

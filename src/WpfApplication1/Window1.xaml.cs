@@ -679,6 +679,7 @@ namespace WpfApplication1
             }
 
             reader.Close();
+            updateState();
 
             SaveFileDialog saveDialog = new SaveFileDialog();
             saveDialog.DefaultExt = "txt";

@@ -250,8 +250,9 @@ namespace WpfApplication1.Windows
 
         /// <summary>
         /// Checks each group and writes it straight into the machine, in order. A group is written
-        /// as soon as its check passes. If a later group fails, the method returns with the earlier
-        /// groups already applied, and the dialog stays open.
+        /// as soon as its check passes, except that both angle groups are checked before the slots
+        /// are rebuilt. If a later group fails, the method returns with the earlier groups already
+        /// applied, and the dialog stays open.
         /// </summary>
         private void SB_Confirm_Click(object sender, RoutedEventArgs e)
         {
@@ -282,6 +283,11 @@ namespace WpfApplication1.Windows
                 MessageBox.Show("Current rotor angle settings is not allowed");
                 return;
             } 
+            if (!this.commutationFillingAngleSettingsOK())
+            {
+                MessageBox.Show("Current Commutation Fillings angles settings is not allowed");
+                return;
+            } 
             
             // Each slot is rebuilt around a disc made from the chosen filling. This means the
             // positions and pins must be written after these lines, because anything set on the
@@ -301,13 +307,6 @@ namespace WpfApplication1.Windows
             machine.Disc4.DiscPosition = RSTBD4.Text[0];
             machine.Disc5.DiscPosition = RSTBD5.Text[0];
 
-            // The filling angles are checked only after the slots are rebuilt and the rotor angles
-            // applied. A rejection here keeps those changes in the machine.
-            if (!this.commutationFillingAngleSettingsOK())
-            {
-                MessageBox.Show("Current Commutation Fillings angles settings is not allowed");
-                return;
-            } 
             machine.Disc1.FillingPosition = TBCFAD1.Text[0];
             machine.Disc2.FillingPosition = TBCFAD2.Text[0];
             machine.Disc3.FillingPosition = TBCFAD3.Text[0];
@@ -429,10 +428,11 @@ namespace WpfApplication1.Windows
 
         /// <summary>
         /// True only when each of the six filling angle boxes starts with a letter from A to Z.
-        /// Only the first character is checked, and each box must hold at least one character.
+        /// Only the first character is checked, and an empty box fails the check.
         /// </summary>
         private bool commutationFillingAngleSettingsOK()
         {
+            if (new TextBox[] { TBCFAD1, TBCFAD2, TBCFAD3, TBCFAD4, TBCFAD5, TBCFADR }.Any(t => t.Text.Length == 0)) return false;
             if (isUpLetter(TBCFAD1.Text[0]) && isUpLetter(TBCFAD2.Text[0]) && isUpLetter(TBCFAD3.Text[0]) && isUpLetter(TBCFAD4.Text[0]) && isUpLetter(TBCFAD5.Text[0]) && isUpLetter(TBCFADR.Text[0]))
                 return true;
             else return false;
@@ -443,6 +443,7 @@ namespace WpfApplication1.Windows
         /// </summary>
         private bool rotorAngleSettingsOK()
         {
+            if (new TextBox[] { RSTBD1, RSTBD2, RSTBD3, RSTBD4, RSTBD5 }.Any(t => t.Text.Length == 0)) return false;
             if (isUpLetter(RSTBD1.Text[0]) && isUpLetter(RSTBD2.Text[0]) && isUpLetter(RSTBD3.Text[0]) && isUpLetter(RSTBD4.Text[0]) && isUpLetter(RSTBD5.Text[0]))
                 return true;
             else return false;
@@ -479,13 +480,16 @@ namespace WpfApplication1.Windows
 
         /// <summary>
         /// The commutator must be a permutation of the alphabet. Each box's first character must be
-        /// A to Z and must not appear in an earlier box. The first failure returns false at once.
+        /// A to Z and must not appear in an earlier box, and an empty box fails. The first failure
+        /// returns false at once.
         /// </summary>
         private bool commutatorSettingOK()
         {
             // Indexed by AlphabetMap.charToInt of a letter. A set flag means that letter is
             // already used by an earlier box.
             bool[] ltrs = new bool[26];
+            if (new TextBox[] { CSTB_A, CSTB_B, CSTB_C, CSTB_D, CSTB_E, CSTB_F, CSTB_G, CSTB_H, CSTB_I, CSTB_J, CSTB_K, CSTB_L, CSTB_M,
+                CSTB_N, CSTB_O, CSTB_P, CSTB_Q, CSTB_R, CSTB_S, CSTB_T, CSTB_U, CSTB_V, CSTB_W, CSTB_X, CSTB_Y, CSTB_Z }.Any(t => t.Text.Length == 0)) return false;
             for (int i = 0; i < 26; i++)
             {
                 ltrs[i] = false;
@@ -665,8 +669,10 @@ namespace WpfApplication1.Windows
                 if (file.Length > 1)
                 {
                     // If Confirm closes the window, the save below still runs because this method
-                    // continues after the handler returns.
+                    // continues after the handler returns. If a check fails, Confirm has shown its
+                    // message and nothing is saved.
                     this.SB_Confirm_Click(sender, e);
+                    if (!this.commutatorSettingOK() || !this.rotorSequenceOK() || !this.rotorAngleSettingsOK() || !this.commutationFillingAngleSettingsOK()) return;
                     SD2XML sd2xml = new SD2XML(this.machine);
                     sd2xml.saveXml(file);
                 }
