@@ -5,7 +5,7 @@ using System;
 /// </summary>
 public class Disc
 {
-    private CommutationFilling comutationFilling;
+    private CommutationFilling commutationFilling;
     private int offset;
     private bool[] pins = new bool[26];
     // One generator for all discs, so that discs given random positions one after another differ.
@@ -50,25 +50,25 @@ public class Disc
     /// </summary>
     public char Result(char character)
     {
-        character = AlphabetMap.intToChar((character + comutationFilling.Position) % 26);
-        character = comutationFilling.Result(character);
+        character = AlphabetMap.intToChar((character + commutationFilling.Position) % 26);
+        character = commutationFilling.Result(character);
         // The +26 keeps the difference non-negative before the mod, so the shift back to the
         // original frame never goes below 'A'.
-        character = AlphabetMap.intToChar((character - comutationFilling.Position + 26) % 26);
+        character = AlphabetMap.intToChar((character - commutationFilling.Position + 26) % 26);
         return character;
     }
 
     public char Image(char character)
     {
-        character = AlphabetMap.intToChar((character + comutationFilling.Position) % 26);
-        character = comutationFilling.Image(character);
-        character = AlphabetMap.intToChar((character - comutationFilling.Position + 26) % 26);
+        character = AlphabetMap.intToChar((character + commutationFilling.Position) % 26);
+        character = commutationFilling.Image(character);
+        character = AlphabetMap.intToChar((character - commutationFilling.Position + 26) % 26);
         return character;
     }
 
-    public Disc(CommutationFilling comutationFilling)
+    public Disc(CommutationFilling commutationFilling)
     {
-        this.comutationFilling = comutationFilling;
+        this.commutationFilling = commutationFilling;
         this.offset = 0;
     }
 
@@ -106,11 +106,11 @@ public class Disc
     {
         get
         {
-            return this.comutationFilling.Position;
+            return this.commutationFilling.Position;
         }
         set
         {
-            this.comutationFilling.Position = value;
+            this.commutationFilling.Position = value;
         }
     }
 
@@ -118,11 +118,11 @@ public class Disc
     {
         get
         {
-            return this.comutationFilling.Name;
+            return this.commutationFilling.Name;
         }
         set
         {
-            this.comutationFilling.Name = value;
+            this.commutationFilling.Name = value;
         }
     }
 
@@ -138,12 +138,12 @@ public class Disc
     {
         for (char i = 'A'; i <= 'Z'; i++)
         {
-            char tmp = AlphabetMap.intToChar((i + comutationFilling.Position) % 26);
+            char tmp = AlphabetMap.intToChar((i + commutationFilling.Position) % 26);
             System.Console.Write(i.ToString() + "->");
             System.Console.Write(tmp.ToString() + "->");
-            tmp = comutationFilling.Result(tmp);
+            tmp = commutationFilling.Result(tmp);
             System.Console.Write(tmp.ToString() + "->");
-            tmp = AlphabetMap.intToChar((tmp - comutationFilling.Position + 26) % 26);
+            tmp = AlphabetMap.intToChar((tmp - commutationFilling.Position + 26) % 26);
             System.Console.WriteLine(tmp.ToString());
         }
     }
@@ -164,6 +164,6 @@ public class Disc
 
     public char fillingResult(char c)
     {
-        return this.comutationFilling.Result(c);
+        return this.commutationFilling.Result(c);
     }
 }

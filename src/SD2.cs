@@ -405,31 +405,31 @@ public class SD2
         initRandomDiscSequence();
         CommutationFilling cf;
 
-        //randomize disc 0
+        //randomize disc 1
         cf = new CommutationFilling('0');
         cf.initRandom();
         Disc d = new Disc(cf);
         this.disc1 = new Slot("Rotor Disc 1", d);
 
-        //randomize disc 1
+        //randomize disc 2
         cf = new CommutationFilling('0');
         cf.initRandom();
         d = new Disc(cf);
         this.disc2 = new Slot("Rotor Disc 2", d);
 
-        //randomize disc 2
+        //randomize disc 3
         cf = new CommutationFilling('0');
         cf.initRandom();
         d = new Disc(cf);
         this.disc3 = new Slot("Rotor Disc 3", d);
 
-        //randomize disc 3
+        //randomize disc 4
         cf = new CommutationFilling('0');
         cf.initRandom();
         d = new Disc(cf);
         this.disc4 = new Slot("Rotor Disc 4", d);
 
-        //randomize disc 4
+        //randomize disc 5
         cf = new CommutationFilling('0');
         cf.initRandom();
         d = new Disc(cf);
@@ -532,12 +532,12 @@ public class SD2
     /// </summary>
     public void load(string file)
     {
-        using System.IO.TextReader tw = new System.IO.StreamReader(file);
+        using System.IO.TextReader tr = new System.IO.StreamReader(file);
         //ROTORS
-        string sTmp = tw.ReadLine();
+        string sTmp = tr.ReadLine();
         this.DiscSequence = sTmp.Split(':')[1];
         //FILLINGS
-        sTmp = tw.ReadLine();
+        sTmp = tr.ReadLine();
         sTmp = sTmp.Split(':')[1];
         string[] sFillings = sTmp.Split(',');
         // Only the first character of each filling name is used. It becomes a cfList index, so 'C'
@@ -549,7 +549,7 @@ public class SD2
         this.Disc5 = new Slot("Disc5", new Disc(cfs.cfList[AlphabetMap.charToInt(sFillings[4][0])]));
         this.DiscR = new Slot("DiscR", new Disc(cfs.cfList[AlphabetMap.charToInt(sFillings[5][0])]));
         //FILLING POSITIONS 
-        sTmp = tw.ReadLine();
+        sTmp = tr.ReadLine();
         // Each value is a single character followed by a comma, so the values sit at even indices
         // 0, 2, 4 and so on.
         sTmp = sTmp.Split(':')[1];
@@ -560,7 +560,7 @@ public class SD2
         Disc5.FillingPosition = sTmp[8];
         DiscR.FillingPosition = sTmp[10];
         //DISC POSITIONS
-        sTmp = tw.ReadLine();
+        sTmp = tr.ReadLine();
         sTmp = sTmp.Split(':')[1];
         Disc1.DiscPosition = sTmp[0];
         Disc2.DiscPosition = sTmp[2];
@@ -569,7 +569,7 @@ public class SD2
         Disc5.DiscPosition = sTmp[8];
 
         //PINS DISCS 1-5
-        sTmp = tw.ReadLine();
+        sTmp = tr.ReadLine();
         sTmp = sTmp.Split(':')[1];
         // The flag for letter i is at index 2*i. Any character other than '0' counts as set.
         for (int i = 0; i < 26; i++)
@@ -577,41 +577,41 @@ public class SD2
             if (sTmp[2 * i] == '0') Disc1.setPin(AlphabetMap.intToChar(i), false);
             else this.Disc1.setPin(AlphabetMap.intToChar(i), true);
         }
-        sTmp = tw.ReadLine();
+        sTmp = tr.ReadLine();
         sTmp = sTmp.Split(':')[1];
         for (int i = 0; i < 26; i++)
         {
             if (sTmp[2 * i] == '0') this.Disc2.setPin(AlphabetMap.intToChar(i), false);
             else this.Disc2.setPin(AlphabetMap.intToChar(i), true);
         }
-        sTmp = tw.ReadLine();
+        sTmp = tr.ReadLine();
         sTmp = sTmp.Split(':')[1];
         for (int i = 0; i < 26; i++)
         {
             if (sTmp[2 * i] == '0') this.Disc3.setPin(AlphabetMap.intToChar(i), false);
             else this.Disc3.setPin(AlphabetMap.intToChar(i), true);
         }
-        sTmp = tw.ReadLine();
+        sTmp = tr.ReadLine();
         sTmp = sTmp.Split(':')[1];
         for (int i = 0; i < 26; i++)
         {
             if (sTmp[2 * i] == '0') this.Disc4.setPin(AlphabetMap.intToChar(i), false);
             else this.Disc4.setPin(AlphabetMap.intToChar(i), true);
         }
-        sTmp = tw.ReadLine();
+        sTmp = tr.ReadLine();
         sTmp = sTmp.Split(':')[1];
         for (int i = 0; i < 26; i++)
         {
             if (sTmp[2 * i] == '0') this.Disc5.setPin(AlphabetMap.intToChar(i), false);
             else this.Disc5.setPin(AlphabetMap.intToChar(i), true);
         }
-        sTmp = tw.ReadLine();
+        sTmp = tr.ReadLine();
         sTmp = sTmp.Split(':')[1];
         char c = sTmp[0];
         // An unknown letter leaves the current mode unchanged.
         if (c == 'C') this.Mode = CipherMode.Plain;
         if (c == 'S') this.Mode = CipherMode.Encryption;
         if (c == 'D') this.Mode = CipherMode.Decryption;
-        tw.Close();
+        tr.Close();
     }
 }
