@@ -160,20 +160,20 @@ namespace WpfApplication1
                 // 25, so cand stays in 0 to 25. For example, with dp index 3, fp index 1 and i =
                 // 0, cand = (0 + 3 - 1 + 26) % 26 = 2.
                 int cand = (i + ai - bi + 26) % 26;
-                // Despite their names, Y1 and Y3 are the x ends of the line. 100 is just right of
-                // column 2 (Left 80), and 277 is just left of column 3 (Left 285).
-                int Y1 = 100;
+                // 100 is just right of column 2 (Left 80), and 277 is just left of column 3 (Left
+                // 285).
+                int x1 = 100;
                 // Labels start at Top 55 and are 15 high, so 62 + cand * 15 is the vertical middle
                 // of row cand. For example, cand 2 gives 92, inside row C (85 to 100).
-                int Y2 = 62 + cand * 15;
-                int Y3 = 277;
-                int Y4 = 62 + cand * 15;
+                int y1 = 62 + cand * 15;
+                int x2 = 277;
+                int y2 = 62 + cand * 15;
 
                 System.Windows.Shapes.Line line = new System.Windows.Shapes.Line();
-                line.X1 = Y1;
-                line.X2 = Y3;
-                line.Y1 = Y2;
-                line.Y2 = Y4;
+                line.X1 = x1;
+                line.X2 = x2;
+                line.Y1 = y1;
+                line.Y2 = y2;
                 line.Stroke = System.Windows.Media.Brushes.Black;
                 // The lines are added after the labels declared in XAML, so they are drawn on top
                 // of them on the same canvas.

@@ -780,7 +780,7 @@ namespace WpfApplication1.Windows
         /// Fills the commutator boxes with a random permutation. The 26 characters of its string go
         /// to boxes A to Z in order, so the string must be at least 26 characters long.
         /// </summary>
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void RandomCommutator_Click(object sender, RoutedEventArgs e)
         {
             Permutation permutation = new Permutation();
             permutation.initRandomPermutation();
@@ -817,7 +817,7 @@ namespace WpfApplication1.Windows
         /// Fills the five rotor angles and six filling angles with random letters. rand.Next(26)
         /// returns 0 to 25, which are mapped through AlphabetMap.intToChar.
         /// </summary>
-        private void Button_Click_1(object sender, RoutedEventArgs e)
+        private void RandomAngles_Click(object sender, RoutedEventArgs e)
         {
             RSTBD1.Text = AlphabetMap.intToChar(rand.Next(26)).ToString();
             RSTBD2.Text = AlphabetMap.intToChar(rand.Next(26)).ToString();
