@@ -13,8 +13,7 @@ public class Disc
 
     public bool getPin(char c)
     {
-        bool ret = pins[AlphabetMap.charToInt(c)];
-        return ret;
+        return pins[AlphabetMap.charToInt(c)];
     }
 
     public void setPin(char c, bool value)

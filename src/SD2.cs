@@ -144,8 +144,7 @@ public class SD2
         }
         set
         {
-            string s = value;
-            string[] sp = s.Split(',');
+            string[] sp = value.Split(',');
             if (sp.Length != 5) return;
 
             discSequence = new int[5];
@@ -194,11 +193,8 @@ public class SD2
             case CipherMode.Encryption:
             case CipherMode.Decryption:
                 string ret = "";
-                char c, cNew;
                 foreach(char each in s) {
-                    c = each;
-                    cNew = step(c);
-                    ret += cNew.ToString();
+                    ret += step(each).ToString();
                 }
                 return ret;
             default: return s;
@@ -515,14 +511,10 @@ public class SD2
         string ret = "";
         for (int i = 0; i < 25; i++)
         {
-            char ch = AlphabetMap.intToChar(i);
-            bool value = s.getPin(ch);
-            if (value) ret += "1,";
+            if (s.getPin(AlphabetMap.intToChar(i))) ret += "1,";
             else ret += "0,";
         }
-        char charx = AlphabetMap.intToChar(25);
-        bool valuex = s.getPin(charx);
-        if (valuex) ret += "1";
+        if (s.getPin(AlphabetMap.intToChar(25))) ret += "1";
         else ret += "0";
         return ret;
     }

@@ -100,15 +100,12 @@ public class SD2XML
         sd2x.SetAttribute("Mode", sd2.Mode.ToString());
         xdoc.AppendChild(sd2x);
 
-        XmlElement e = createCommutatorXml(xdoc);
-        sd2x.AppendChild(e);
-        XmlElement x;
-        
+        sd2x.AppendChild(createCommutatorXml(xdoc));
+
         // Six discs: the five positions in sequence order, then i = 6 for DiscR.
         for (int i = 1; i <= 6; i++)
         {
-            x = createDiscXml(xdoc, i);
-            sd2x.AppendChild(x);
+            sd2x.AppendChild(createDiscXml(xdoc, i));
         }
 
         using System.IO.StreamWriter wrt = new System.IO.StreamWriter(filename);
@@ -214,11 +211,7 @@ public class SD2XML
         string pins = i.Current.Value;
         for (char c = 'A'; c <= 'Z'; c++)
         {
-            char bit = pins[AlphabetMap.charToInt(c)];
-            int value=0;
-            if (bit == '0') value = 0;
-            else value = 1;
-            d.setPin(c, value == 1);
+            d.setPin(c, pins[AlphabetMap.charToInt(c)] != '0');
         }
 
     }
@@ -230,8 +223,7 @@ public class SD2XML
         XPathNavigator n = i.Current;
         string cfName = n.GetAttribute("name", "");
         string cfOffset = n.GetAttribute("offset", "");
-        char x =cfName[0];
-        int idx = AlphabetMap.charToInt(x);
+        int idx = AlphabetMap.charToInt(cfName[0]);
         CommutationFillingSet cfs=new CommutationFillingSet();
         Slot d = new Slot("Disc", new Disc(cfs.cfList[idx]));
         d.FillingPosition = cfOffset[0];

@@ -554,35 +554,30 @@ namespace WpfApplication1
         private void resetKeyboard() {
 
             foreach (Label l in inLabels) {
-                var label = l;
-                label.Foreground = Brushes.Black;
-                label.FontWeight = FontWeights.Normal;
+                l.Foreground = Brushes.Black;
+                l.FontWeight = FontWeights.Normal;
             }
 
             foreach (Label l in outLabels)
             {
-                var label = l;
-                label.Foreground = Brushes.Black;
-                label.FontWeight = FontWeights.Normal;
+                l.Foreground = Brushes.Black;
+                l.FontWeight = FontWeights.Normal;
             }
 
             foreach (Label l in keybLabels)
             {
-                var label = l;
-                label.Foreground = Brushes.Black;
-                label.FontWeight = FontWeights.Normal;
+                l.Foreground = Brushes.Black;
+                l.FontWeight = FontWeights.Normal;
             }
 
             foreach (Ellipse e in inEllipse)
             {
-                var ea = e;
-                ea.Fill = Brushes.Black;
+                e.Fill = Brushes.Black;
             }
 
             foreach (Ellipse e in outEllipse)
             {
-                var ea = e;
-                ea.Fill = Brushes.Black;
+                e.Fill = Brushes.Black;
             }
            
 
@@ -670,8 +665,7 @@ namespace WpfApplication1
                     // Each letter advances the machine just as typing does. incCounter is not
                     // called and no grouping spaces are added, so the saved text is one unbroken
                     // run.
-                    char temp = machine.step(c);
-                    result +=  temp.ToString();
+                    result += machine.step(c).ToString();
                     
 
                 }
