@@ -492,8 +492,6 @@ public class SD2
         else if (this.Mode == CipherMode.Decryption) tw.Write("D");
         else tw.Write("C");
         tw.WriteLine();
-
-        tw.Close();
     }
 
     /// <summary>
@@ -604,6 +602,5 @@ public class SD2
         if (c == 'C') this.Mode = CipherMode.Plain;
         if (c == 'S') this.Mode = CipherMode.Encryption;
         if (c == 'D') this.Mode = CipherMode.Decryption;
-        tr.Close();
     }
 }

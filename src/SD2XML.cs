@@ -110,7 +110,6 @@ public class SD2XML
 
         using System.IO.StreamWriter wrt = new System.IO.StreamWriter(filename);
         xdoc.Save(wrt);
-        wrt.Close();
     }
 
     private void loadSD2info(XPathNavigator nav)
